@@ -109,7 +109,7 @@ public static class Scenes
 		numberManager.pLevelType0 = Hidden(Shape("pLevelType0", 0.4f, 3, panel.transform));
 		numberManager.pLevelType1 = Hidden(Shape("pLevelType1", 0.2f, 3, panel.transform));
 		numberManager.levelIcon = Shape("LevelIcon", -0.4f, 1);
-		numberManager.levelType0 = Shape("LevelType0", 0.4f, 1);
+		numberManager.levelType0 = Hidden(Shape("LevelType0", 0.4f, 1));
 		numberManager.levelType1 = Hidden(Shape("LevelType1", 0.2f, 1));
 		numberManager.winIcon = Hidden(Shape("WinIcon", 0, 1));
 		numberManager.upNumObject = new GameObject("UpNum");
