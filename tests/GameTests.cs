@@ -60,11 +60,14 @@ public class GameTests : Play
 		Assert.Equal("score 200", Line("score"));
 		Assert.Equal("moves 99", Line("moves"));
 
+		Cell(17, 3);
 		var before = Board();
-		Piece(1, 1);
+		Piece(0, 1);
 		Drop(0, 0);
+		Drop(0, 2);
 		Piece(0, 0);
 		Drop(2, 1);
+		Drop(4, 1);
 		Assert.Equal(before, Board());
 		Assert.Equal("score 200", Line("score"));
 		Assert.Equal("moves 99", Line("moves"));
@@ -83,17 +86,18 @@ public class GameTests : Play
 		Assert.Equal("score " + (4 * 4 * 25 + 100 + 100), Line("score"));
 		Assert.Equal("coins 1015", Line("coins"));
 
-		Cell(0, 2);
-		Cell(1, 1);
-		Piece(0, 1);
-		Drop(0, 1);
-		Assert.Equal("21..../01..../....../....../....../......", Board());
-
 		Cell(3, 2);
 		Cell(4, 1);
-		Piece(1, 1);
+		Piece(0, 1);
 		Drop(3, 1);
-		Assert.Equal("21..../01..../....../....../....../......", Board());
+		Cell(0, 2);
+		Piece(1, 1);
+		Drop(0, 1);
+		Assert.Equal("2..21./11.01./....../....../....../......", Board());
+
+		Piece(1, 0);
+		Drop(1, 0);
+		Assert.Equal("..021./...01./....../....../....../......", Board());
 		Assert.Equal("coins 1030", Line("coins"));
 	}
 
