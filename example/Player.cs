@@ -28,11 +28,11 @@ public static class Player
 			case "OnPanelDown":
 			case "OnDragPanel":
 				Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
-				Main().SendMessage(words[0]);
+				MainObject().SendMessage(words[0]);
 				break;
 			case "OnPointUp":
 			case "OnPanelUp":
-				Main().SendMessage(words[0]);
+				MainObject().SendMessage(words[0]);
 				break;
 			default:
 				Tap(words[0]);
@@ -41,7 +41,7 @@ public static class Player
 	}
 
 	/// <summary>The scene's main object, which the buttons and drags send to.</summary>
-	static GameObject Main()
+	static GameObject MainObject()
 	{
 		return GameObject.Find("Menu") ?? GameObject.Find("CubeManager");
 	}
@@ -51,7 +51,7 @@ public static class Player
 	{
 		var button = GameObject.Find(name);
 		if (Shown(button) && button.GetComponent<Collider2D>().enabled && OnScreen(button))
-			Main().SendMessage(name);
+			MainObject().SendMessage(name);
 		else
 			Console.WriteLine("tap on " + name + " hit nothing");
 	}
