@@ -280,9 +280,10 @@ public class CubeManager:MonoBehaviour {
 		int curLColor = ((ParkingCube)(cubes[0].GetComponent (typeof(ParkingCube)))).LCubeColor;
 		int curRColor = ((ParkingCube)(cubes[0].GetComponent (typeof(ParkingCube)))).RCubeColor;
 		Debug.Log (((EmptyCube)(emptyCube.GetComponent (typeof(EmptyCube)))).LCompare + " " + ((EmptyCube)(emptyCube.GetComponent (typeof(EmptyCube)))).RCompare);
-		// The piece is placed only when both halves pass the preview comparison; otherwise it
-		// tweens back and the buttons come back after the same 0.15 s.
-		if (emptyCube.enabled && ((EmptyCube)(emptyCube.GetComponent (typeof(EmptyCube)))).LCompare && ((EmptyCube)(emptyCube.GetComponent (typeof(EmptyCube)))).RCompare) {
+		// The piece is placed only when both halves pass the preview comparison and no piece is
+		// sliding in or turning, since Advance would not run then; otherwise it tweens back and
+		// the buttons come back after the same 0.15 s.
+		if (!isCubeTween && !isRotate && emptyCube.enabled && ((EmptyCube)(emptyCube.GetComponent (typeof(EmptyCube)))).LCompare && ((EmptyCube)(emptyCube.GetComponent (typeof(EmptyCube)))).RCompare) {
 
 			((SpriteRenderer)(matrixCubes [beginPoint + ((ParkingCube)(cubes [0].GetComponent (typeof(ParkingCube)))).LIndexs [0]].GetComponent (typeof(SpriteRenderer)))).enabled = true;
 			((SpriteRenderer)(matrixCubes [beginPoint + ((ParkingCube)(cubes [0].GetComponent (typeof(ParkingCube)))).RIndexs [0]].GetComponent (typeof(SpriteRenderer)))).enabled = true;
@@ -536,8 +537,8 @@ public class CubeManager:MonoBehaviour {
 	public virtual void Advance () {
 		int rndNumber;
 		int i;
-		// The guard also stops a placement made during a tween from advancing the queue;
-		// isCubeTween stays true until the slide-in finishes.
+		// Nothing advances the queue while a piece is sliding in or turning; isCubeTween stays
+		// true until the slide-in finishes, and SetCube refuses a placement until then.
 		if (!isCubeTween && !isRotate) {
 			rndNumber = 0;
 			((ParkingCube)(cubes[0].GetComponent (typeof(ParkingCube)))).ResetCubeIndex();

@@ -72,6 +72,12 @@ public class GameTests : Play
 		Assert.Equal("score 200", Line("score"));
 		Assert.Equal("moves 99", Line("moves"));
 		Assert.Equal(-3.04f, Player.Pieces()[0].transform.position.y, 3);
+
+		Piece(0, 0);
+		Do("OnPointDown 160 300", "OnDrag 420 488", "OnPointUp");
+		Drop(0, 4);
+		Assert.Equal("...00.", Board().Split('/')[4]);
+		Assert.Equal("moves 98", Line("moves"));
 	}
 
 	[Fact]
@@ -114,6 +120,10 @@ public class GameTests : Play
 			Do("RotateCube", "wait 0.3");
 		Piece(1, 0);
 		Drop(2, 0);
+		Assert.Equal("1.10../0...../....../....../....../......", Board());
+
+		Do("RotateCube");
+		Drop(4, 3, true);
 		Assert.Equal("1.10../0...../....../....../....../......", Board());
 	}
 
