@@ -242,16 +242,12 @@ public class CubeManager:MonoBehaviour {
 		float newX = ToDecimalPlace(emptyCubeInitX + Mathf.Min (Mathf.Max (1 * Mathf.Ceil (distX / 1), 1), isHorizontal ? 5:6), 2);
 		Vector3 newPos;
 		newPos = emptyCube.transform.position;
-		float nX;
 		Vector3 newYPos;
-		nX = newX;
-		newPos.x = nX;
+		newPos.x = newX;
 		emptyCube.transform.position = newPos;
 		float newY = ToDecimalPlace(emptyCubeInitY - Mathf.Min (Mathf.Max (1 * Mathf.Ceil (distY / 1), 1), isHorizontal ? 6:5), 2);
 		newYPos= emptyCube.transform.position;
-		float nY;
-		nY = newY;
-		newYPos.y = nY;
+		newYPos.y = newY;
 		emptyCube.transform.position = newYPos;
 		// beginPoint is the board index of the piece's anchor cell; LIndexs and RIndexs are
 		// offsets added to it.

@@ -223,13 +223,11 @@ public class Menu : MonoBehaviour
 	{
 		currentFingerPos = (Camera.main.ScreenToWorldPoint ( new Vector2 ( Input.mousePosition.x, Input.mousePosition.y) ));
 		// Both pages move by the same finger offset, so they keep their 10.4-unit spacing.
-		var help1PosX1 = help1PosX + ( currentFingerPos.x - fingerPos.x );
 		var p = page1.transform.position;
-		p.x = help1PosX1;
+		p.x = help1PosX + ( currentFingerPos.x - fingerPos.x );
 		page1.transform.position = p;
-		var help2PosX2 = help2PosX + ( currentFingerPos.x - fingerPos.x );
 		var p2 = page2.transform.position;
-		p2.x = help2PosX2;
+		p2.x = help2PosX + ( currentFingerPos.x - fingerPos.x );
 		page2.transform.position = p2;
 		Debug.Log( Mathf.Abs( currentFingerPos.x - fingerPos.x ) );
 	}
