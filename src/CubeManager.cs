@@ -92,8 +92,7 @@ public class CubeManager:MonoBehaviour {
 		emptyCubesPool = Resources.LoadAll<SpriteRenderer> ("EmptyCubes");
 
 		for (int i=0; i<3; i++) {
-			GameObject cube = null;
-				cube =  (GameObject)Instantiate (Resources.Load ("ParkingCube", typeof(GameObject)), new Vector2 (ToDecimalPlace (cubeXpos, 2), -5.18f), Quaternion.identity);
+			GameObject cube = (GameObject)Instantiate (Resources.Load ("ParkingCube", typeof(GameObject)), new Vector2 (ToDecimalPlace (cubeXpos, 2), -5.18f), Quaternion.identity);
 				cube.name = "ParkingCube"+i;
 
 				rndNumber = Random.Range (0, colorLevel);
@@ -123,11 +122,10 @@ public class CubeManager:MonoBehaviour {
 		cubeXpos = -2.5f;
 	
 		for(int i=0;i<36;i++){
-			GameObject mCube = null;
 			// i / 6 is integer division, so Ceil changes nothing: rows fall by 1 world unit every
 			// six cells, from 4.2 to -0.8.
 			cubeYpos = 4.2f - 1f * Mathf.Ceil (i / 6);
-			mCube =  (GameObject)Instantiate (Resources.Load ("Cube", typeof(GameObject)), new Vector2 (ToDecimalPlace (cubeXpos, 2), ToDecimalPlace (cubeYpos, 2)), Quaternion.identity);
+			GameObject mCube = (GameObject)Instantiate (Resources.Load ("Cube", typeof(GameObject)), new Vector2 (ToDecimalPlace (cubeXpos, 2), ToDecimalPlace (cubeYpos, 2)), Quaternion.identity);
 
 			((SpriteRenderer)(mCube.GetComponent(typeof(SpriteRenderer)))).sprite = smallCubesPool[0].sprite;
 
@@ -536,7 +534,6 @@ public class CubeManager:MonoBehaviour {
 		// Nothing advances the queue while a piece is sliding in or turning; isCubeTween stays
 		// true until the slide-in finishes, and SetCube refuses a placement until then.
 		if (!isCubeTween && !isRotate) {
-			rndNumber = 0;
 			((ParkingCube)(cubes[0].GetComponent (typeof(ParkingCube)))).ResetCubeIndex();
 			cubes[0].transform.rotation = Quaternion.AngleAxis(0, Vector3.forward);
 			cubes[0].transform.position = new Vector2(5f, -5.18f);

@@ -103,10 +103,9 @@ public class Menu : MonoBehaviour
 	// 設定分數.
 	public virtual void SetHighScore( int value )
 	{
-		var maxLength =0;
 		// The digit count centres the row on x = 0 with 0.14 spacing. For 123, maxLength is 3, so
 		// posX starts at -0.14 and the digits sit at -0.14, 0 and 0.14.
-		maxLength = value.ToString().Length;
+		var maxLength = value.ToString().Length;
 		var posX = 0.0f;
 		posX -= 0.07f * (maxLength-1);
 		// Seventeen slots are made, but only the first maxLength are given a sprite and enabled.

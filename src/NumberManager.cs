@@ -190,8 +190,7 @@ public class NumberManager : MonoBehaviour
     /// </summary>
     public virtual void SetLeft(int value)
     {
-        var numberLenth = default(int);
-        numberLenth = value.ToString().Length;
+        var numberLenth = value.ToString().Length;
         leftSpriteRenderers[0].enabled = false;
         leftSpriteRenderers[1].enabled = false;
         leftSpriteRenderers[2].enabled = false;
@@ -204,11 +203,10 @@ public class NumberManager : MonoBehaviour
 
     public virtual void SetScore(int value)
     {
-        var numberLenth = default(int);
         // The argument is added to the running total, not assigned, so callers pass the gain.
         totalScore += value;
         GameData.currentScore = totalScore;
-        numberLenth = totalScore.ToString().Length;
+        var numberLenth = totalScore.ToString().Length;
         var left = 0.0F;
         // Centres the big digits on the panel: each is 0.28 wide, so the first starts half the
         // width left. For 345 that is -0.28, then 0, then 0.28.
@@ -237,9 +235,7 @@ public class NumberManager : MonoBehaviour
     /// </summary>
     public virtual void SetUpAni(int value, Vector2 upPos)
     {
-        var numberLenth = default(int);
-        numberLenth = value.ToString().Length;
-        var index = default(int);
+        var numberLenth = value.ToString().Length;
         Vector3 position = upNumObject.transform.position;
         position.x = upPos.x + 0.5F;
         upNumObject.transform.position = position;
@@ -249,7 +245,7 @@ public class NumberManager : MonoBehaviour
         // Sprite 10 of the big set leads the number.
         upNumUnit[0].sprite = bigNumbersPool[10];
         upNumUnit[0].enabled = true;
-        for (index = 0; index < numberLenth; index++)
+        for (int index = 0; index < numberLenth; index++)
         {
             upNumUnit[index + 1].sprite = bigNumbersPool[(int.Parse(value.ToString().Substring(index, 1)))];
             upNumUnit[index + 1].enabled = true;
@@ -270,9 +266,7 @@ public class NumberManager : MonoBehaviour
     /// </summary>
     public virtual void SetCoinUpAni(int sign, int value, Vector2 upPos)
     {
-        var numberLenth = default(int);
-        numberLenth = value.ToString().Length;
-        var index = default(int);
+        var numberLenth = value.ToString().Length;
         Vector3 position = upCoinObject.transform.position;
         position.x = upPos.x + 0.5F;
         upCoinObject.transform.position = position;
@@ -293,7 +287,7 @@ public class NumberManager : MonoBehaviour
             upCoinUnit[0].enabled = true;
             upCoinUnit[1].enabled = true;
         }
-        for (index = 0; index < numberLenth; index++)
+        for (int index = 0; index < numberLenth; index++)
         {
             upCoinUnit[index + 2].sprite = bigNumbersPool[(int.Parse(value.ToString().Substring(index, 1)))];
             upCoinUnit[index + 2].enabled = true;
@@ -310,8 +304,7 @@ public class NumberManager : MonoBehaviour
 
     public virtual void SetMoney(int value)
     {
-        var numberLenth = default(int);
-        numberLenth = value.ToString().Length;
+        var numberLenth = value.ToString().Length;
         // Every slot is hidden first because the coin count can drop and would otherwise leave old
         // trailing digits.
         for (int index = 0; index < 17; index++)
