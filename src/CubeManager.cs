@@ -148,16 +148,16 @@ public class CubeManager:MonoBehaviour {
 			int r;
 			// The obstacle count for a level is one character of levelObstacle, so only 0 to 9
 			// obstacles are possible.
-			int level = int.Parse (GameData.levelObstacle [GameData.levelIndex].ToString ());
+			int obstacleCount = int.Parse (GameData.levelObstacle [GameData.levelIndex].ToString ());
 				
 			var levelArray = new Array (new object[] {0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21, 22, 23, 24,25, 26, 27, 28, 29, 30, 31, 32, 33, 34, 35});
-			int numArray; 
+			int arrayIndex; 
 			// Drawing without replacement from the list of free indices keeps obstacles from
 			// landing on the same cell twice. Obstacles only get colours 0 or 1.
-			for (int i = 0; i < level; i++) {
-				numArray = Random.Range (0, levelArray.length);
-				rndNumber = (int)levelArray [numArray];
-				levelArray.RemoveAt (numArray);
+			for (int i = 0; i < obstacleCount; i++) {
+				arrayIndex = Random.Range (0, levelArray.length);
+				rndNumber = (int)levelArray [arrayIndex];
+				levelArray.RemoveAt (arrayIndex);
 				Debug.Log (rndNumber);
 				r = Random.Range (0, 2);
 				((SpriteRenderer)(matrixCubes [rndNumber].GetComponent (typeof(SpriteRenderer)))).enabled = true;
@@ -697,11 +697,11 @@ public class CubeManager:MonoBehaviour {
 		Application.OpenURL ("https://www.facebook.com/elvevan");
 
 	}
-	public virtual float ToDecimalPlace (float value1,  int value2) {
-		// Rounds to value2 decimals; for 2 places -1.4199 becomes -1.42. Position maths goes
+	public virtual float ToDecimalPlace (float value,  int places) {
+		// Rounds to places decimals; for 2 places -1.4199 becomes -1.42. Position maths goes
 		// through it so float drift does not build up.
-		float multVal = (int)Mathf.Pow (10, value2);
-		return Mathf.Round (value1 * multVal) / multVal;
+		float multVal = (int)Mathf.Pow (10, places);
+		return Mathf.Round (value * multVal) / multVal;
 	}
 	public virtual void OnApplicationPause (bool pauseStatus) {
 		if (pauseStatus) {
