@@ -25,7 +25,7 @@ public class Menu : MonoBehaviour
 	public virtual void Awake ()
 	{
 		GooglePlayGames.PlayGamesPlatform.Activate ();
-		// PlayPrefs.
+		// PlayerPrefs.
 		if ( PlayerPrefs.HasKey ("HighScore"))
 			GameData.highScore = PlayerPrefs.GetInt("HighScore");
 		if ( PlayerPrefs.HasKey ("MUSIC_SWITCH"))
@@ -155,7 +155,7 @@ public class Menu : MonoBehaviour
 		// report worked or not.
 		Social.localUser.Authenticate ( (bool success) => {
 			if (success) {
-				Social.ReportScore ((long) GameData.highScore, GameData.androidLeaderboard, (bool x) => {
+				Social.ReportScore (GameData.highScore, GameData.androidLeaderboard, (bool x) => {
 					Debug.Log (!x ? "Failed to report score" : "Reported score successfully");
 					GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI( GameData.androidLeaderboard );
 				});
